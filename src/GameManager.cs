@@ -188,6 +188,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (vehicleNo == 2)
 			{
+				ObjectiveText.transform.parent.gameObject.SetActive(true);
 				ObjectiveText.GetComponent<Typer>().tyoingMessage = "You cannot Play this level with This Chopper";
 				return;
 			}
@@ -201,6 +202,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (vehicleNo == 2)
 			{
+				ObjectiveText.transform.parent.gameObject.SetActive(true);
 				ObjectiveText.GetComponent<Typer>().tyoingMessage = "You cannot Play this level with This Chopper";
 				return;
 			}
@@ -213,6 +215,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (vehicleNo == 2)
 			{
+				ObjectiveText.transform.parent.gameObject.SetActive(true);
 				ObjectiveText.GetComponent<Typer>().tyoingMessage = "You cannot Play this level with This Chopper";
 				return;
 			}

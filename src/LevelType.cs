@@ -1,0 +1,7 @@
+public enum LevelType
+{
+	RocketWalaLevel,
+	MagnetPickUp,
+	AggWalaLeLevel,
+	WoodPickUp
+}
