@@ -120,7 +120,6 @@ namespace UnityEngine
 			}
 			touching = now;
 			var pairs = new HashSet<(Collider, Collider)> ();
-			all = Object.FindObjectsOfType<Collider> ();
 			for (var i = 0; i < all.Length; i++)
 				for (var j = i + 1; j < all.Length; j++)
 					if ((all[i].isTrigger || all[j].isTrigger) && all[i].root != all[j].root && Overlap (all[i].min, all[i].max, all[j]))
