@@ -117,11 +117,12 @@ public class GameManager : MonoBehaviour
 			{
 				extingushTime -= Time.deltaTime;
 			}
-			else
+			else if (levelInfo.EndingPoint.activeSelf)
 			{
 
 				levelInfo.EndingPoint.SetActive(false);
-				// Clearing isOpen keeps the next frame from calling LevelComplete again.
+				// Clearing isOpen keeps the next frame, and the hidden fire a later spray, from calling
+				// LevelComplete again.
 				isOpen = false;
 				LevelComplete();
 			}
@@ -363,8 +364,8 @@ public class GameManager : MonoBehaviour
 		if (audioSource.isPlaying)
 		{
 			audioSource.Stop();
-			audioSource.PlayOneShot(levelFailedClip);
 		}
+		audioSource.PlayOneShot(levelFailedClip);
 		StartCoroutine(levelFailedCoRoutine());
 	}
 

@@ -48,6 +48,9 @@ public class MissileControlller : MonoBehaviour
 			other.transform.GetComponentInParent<RCC_CarControllerV3>().enabled = false;
 			GameManager.instance.LevelComplete();
 		}
+		// Stopped on the first contact, so it neither homes on nor hits again.
+		target = null;
+		missileRigidBody.isKinematic = true;
 		explosion.SetActive(true);
 		explosionFx.Play();
 		Destroy(this.gameObject, 2f);

@@ -237,6 +237,8 @@ public class Jobs
 		Assert.NotNull (Find ("Spray1"));
 		Do ("wait 2.1");
 		Assert.Null (Find ("PickUp"));
+		Do ("call GameManager WaterButtonDown", "wait 4");
+		Assert.Equal (15000, PlayerPrefs.GetInt ("TotalEarning"));
 	}
 
 	[Fact]
