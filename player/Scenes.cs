@@ -87,7 +87,7 @@ public static class Scenes
 		Box (Make ("Ground", at: Vector3.down), 1000, 2, 1000);
 		var cam = MainCamera ().gameObject.AddComponent<FollowTargetCamera> ();
 		var gm = Add<GameManager> ("GameManager");
-		gm.gameObject.AddComponent<AudioSource> ().Play ();
+		gm.gameObject.AddComponent<AudioSource> ();
 		gm.cameraFollow = cam;
 		gm.levelCompleteClip = new AudioClip ("levelComplete");
 		gm.levelFailedClip = new AudioClip ("levelFailed");
