@@ -261,13 +261,13 @@ public class GameManager : MonoBehaviour
 		// MissileControlller stops steering.
 		if (isfired)
 		{
-			GameObject g = Instantiate(missile, heliController.transform.position, Quaternion.identity) as GameObject;
+			GameObject g = Instantiate(missile, heliController.transform.position, Quaternion.identity);
 			g.GetComponent<MissileControlller>().target = target;
 		}
 		else if (!isfired)
 		{
 
-			GameObject proxy = Instantiate(missile, heliController.transform.position, Quaternion.identity) as GameObject;
+			GameObject proxy = Instantiate(missile, heliController.transform.position, Quaternion.identity);
 			GameObject trget = new GameObject();
 			trget.transform.position = hit.point;
 			Destroy(trget, 0.5f);
