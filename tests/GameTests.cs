@@ -1,4 +1,4 @@
-// One test a job of the design, driven through the player's own scenes and commands.
+// Tests driven through the player's own scenes and commands.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,11 +8,11 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class Jobs
+public class GameTests
 {
 	readonly StringWriter output = new ();
 
-	public Jobs ()
+	public GameTests ()
 	{
 		Console.SetOut (output);
 		PlayerPrefs.DeleteAll ();
